@@ -165,26 +165,28 @@ namespace WFServiceManager
         {
             try
             {
-                var sc_status = new ServiceController(strServiceName);
-                switch (sc_status.Status)
+                using (var sc_status = new ServiceController(strServiceName))
                 {
-                    case ServiceControllerStatus.Running:
-                        return _imsControlPlay;
+                    switch (sc_status.Status)
+                    {
+                        case ServiceControllerStatus.Running:
+                            return _imsControlPlay;
 
-                    case ServiceControllerStatus.Stopped:
-                        return _imsControlStop;
+                        case ServiceControllerStatus.Stopped:
+                            return _imsControlStop;
 
-                    case ServiceControllerStatus.Paused:
-                        return _imsControlPause;
+                        case ServiceControllerStatus.Paused:
+                            return _imsControlPause;
 
-                    case ServiceControllerStatus.StopPending:
-                        return _imsControlDown;
+                        case ServiceControllerStatus.StopPending:
+                            return _imsControlDown;
 
-                    case ServiceControllerStatus.StartPending:
-                        return _imsControlUp;
+                        case ServiceControllerStatus.StartPending:
+                            return _imsControlUp;
 
-                    default:
-                        return _imsControlChange;
+                        default:
+                            return _imsControlChange;
+                    }
                 }
             }
             catch (Exception ex)
@@ -247,6 +249,7 @@ namespace WFServiceManager
             {
                 _strMasterError = true;
                 EventLog(1, ex.Message);
+                p.Dispose();
                 EnableButtons();
                 GridLoaded.Visibility = Visibility.Hidden;
                 TaskBarItemInfo1.Overlay = null;
@@ -258,10 +261,14 @@ namespace WFServiceManager
         /// <summary>
         /// Runs on a thread-pool thread when iisreset exits, because EnableRaisingEvents was set
         /// before Start. Everything inside is marshalled to the UI thread, since the controls, the
-        /// timer and StartService all touch WPF objects.
+        /// timer and StartService all touch WPF objects. The exited iisreset process is released
+        /// first.
         /// </summary>
         private void Restart_Exited(object sender, EventArgs e)
         {
+            var p = (Process) sender;
+            p.Exited -= Restart_Exited;
+            p.Dispose();
             Dispatcher.Invoke(() =>
             {
                 GridLoaded.Visibility = Visibility.Hidden;
@@ -308,6 +315,10 @@ namespace WFServiceManager
                 GridLoaded.Visibility = Visibility.Hidden;
                 TaskBarItemInfo1.Overlay = null;
             }
+            finally
+            {
+                service.Dispose();
+            }
         }
 
         /// <summary>
@@ -332,6 +343,10 @@ namespace WFServiceManager
                 EventLog(1, strServiceName + " " + strDisplayName + " => " + ex.Message);
                 GetServiceStatus();
                 _dispatcherTimer.Stop();
+            }
+            finally
+            {
+                service.Dispose();
             }
         }
 
