@@ -211,7 +211,7 @@ namespace WFServiceManager
             _dispatcherTimer.Start();
             EventLog(4, "Service Restart.");
             DisableButtons();
-            Restert();
+            Restart();
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace WFServiceManager
         /// iisreset is then launched without waiting. The server is started again only in
         /// Restart_Exited, so it never comes back up before the web server reset has finished.
         /// </summary>
-        public void Restert()
+        public void Restart()
         {
             GridLoaded.Visibility = Visibility.Visible;
             TaskBarItemInfo1.Overlay = _imsRun;
@@ -690,7 +690,7 @@ namespace WFServiceManager
             _dispatcherTimer.Start();
             EventLog(4, "Service Restart.");
             DisableButtons();
-            Restert();
+            Restart();
         }
     }
 }
