@@ -37,7 +37,7 @@ namespace WFServiceManager
         private ImageSource _imsError;
         private ImageSource _imsRun;
         private string _strlogfile;
-        private bool _strMasterError;
+        private bool _masterError;
 
         #endregion
 
@@ -82,12 +82,12 @@ namespace WFServiceManager
             // The timer is only started and stopped around service operations. Its interval is
             // never set here, so it keeps the DispatcherTimer default.
             _dispatcherTimer.Tick += _dispatcherTimer_Tick;
-            // This is the first status query. Any service it cannot read sets _strMasterError,
+            // This is the first status query. Any service it cannot read sets _masterError,
             // which drives the branch below.
             GetServiceStatus();
             // A failure at start-up leaves every command button disabled while the close button,
             // the cursor and the log are restored. Only Refresh, Info and Exit remain usable.
-            if (_strMasterError)
+            if (_masterError)
             {
                 DisableButtons();
                 SysMenuUtils.EnableCloseButton(this);
@@ -158,7 +158,7 @@ namespace WFServiceManager
         /// <summary>
         /// Maps a service state to its status icon. ContinuePending and PausePending fall to the
         /// generic change icon. Any exception, such as a service that is not installed, sets
-        /// _strMasterError and yields the error icon. Window_Loaded relies on that flag to decide
+        /// _masterError and yields the error icon. Window_Loaded relies on that flag to decide
         /// whether to disable the buttons.
         /// </summary>
         private ImageSource ObjServiceStatus(string strServiceName)
@@ -191,7 +191,7 @@ namespace WFServiceManager
             }
             catch (Exception ex)
             {
-                _strMasterError = true;
+                _masterError = true;
                 EventLog(1, strServiceName + " " + strServiceName + " => " + ex.Message);
                 return _imsError;
             }
@@ -207,7 +207,7 @@ namespace WFServiceManager
         /// </summary>
         private void cmd_Restart_Click(object sender, RoutedEventArgs e)
         {
-            _strMasterError = false;
+            _masterError = false;
             _dispatcherTimer.Start();
             EventLog(4, "Service Restart.");
             DisableButtons();
@@ -247,7 +247,7 @@ namespace WFServiceManager
             }
             catch (Exception ex)
             {
-                _strMasterError = true;
+                _masterError = true;
                 EventLog(1, ex.Message);
                 p.Dispose();
                 EnableButtons();
@@ -291,7 +291,7 @@ namespace WFServiceManager
         /// <summary>
         /// Sends a stop request and blocks the calling thread until the service reports Stopped or
         /// the timeout passes. A timeout, an unknown service name or missing rights all end in the
-        /// catch. The catch sets _strMasterError, logs the error and refreshes the icons instead of
+        /// catch. The catch sets _masterError, logs the error and refreshes the icons instead of
         /// throwing, so callers carry on with the next step.
         /// </summary>
         private void StopService(string strServiceName, string strDisplayName, int intTimeoutMilliseconds)
@@ -308,7 +308,7 @@ namespace WFServiceManager
             }
             catch (Exception ex)
             {
-                _strMasterError = true;
+                _masterError = true;
                 EventLog(1, strServiceName + " " + strDisplayName + " => " + ex.Message);
                 GetServiceStatus();
                 _dispatcherTimer.Stop();
@@ -339,7 +339,7 @@ namespace WFServiceManager
             }
             catch (Exception ex)
             {
-                _strMasterError = true;
+                _masterError = true;
                 EventLog(1, strServiceName + " " + strDisplayName + " => " + ex.Message);
                 GetServiceStatus();
                 _dispatcherTimer.Stop();
@@ -384,7 +384,7 @@ namespace WFServiceManager
         /// </summary>
         private void cmd_Stop_Click(object sender, RoutedEventArgs e)
         {
-            _strMasterError = false;
+            _masterError = false;
             EventLog(4, "Stop all Workflow Services.");
             GridLoaded.Visibility = Visibility.Visible;
             TaskBarItemInfo1.Overlay = _imsRun;
@@ -417,9 +417,9 @@ namespace WFServiceManager
             GridLoaded.Visibility = Visibility.Hidden;
             TaskBarItemInfo1.Overlay = null;
             EnableButtons();
-            // _strMasterError was reset at the top of this handler, so it reflects only failures
+            // _masterError was reset at the top of this handler, so it reflects only failures
             // from the stops above.
-            if (!_strMasterError)
+            if (!_masterError)
             {
                 EventLog(4, "Stop all Workflow Services => Successfully completed.");
             }
@@ -436,7 +436,7 @@ namespace WFServiceManager
         /// </summary>
         private void cmd_Start_Click(object sender, RoutedEventArgs e)
         {
-            _strMasterError = false;
+            _masterError = false;
             EventLog(4, "Start all Workflow Services.");
             GridLoaded.Visibility = Visibility.Visible;
             TaskBarItemInfo1.Overlay = _imsRun;
@@ -469,7 +469,7 @@ namespace WFServiceManager
             GridLoaded.Visibility = Visibility.Hidden;
             TaskBarItemInfo1.Overlay = null;
             EnableButtons();
-            if (!_strMasterError)
+            if (!_masterError)
             {
                 EventLog(4, "Start all Workflow Services => Successfully completed.");
             }
@@ -481,7 +481,7 @@ namespace WFServiceManager
 
         private void cmd_Start_WFS_Click(object sender, RoutedEventArgs e)
         {
-            _strMasterError = false;
+            _masterError = false;
             EventLog(4, "Start Workflow Server Service.");
             GridLoaded.Visibility = Visibility.Visible;
             TaskBarItemInfo1.Overlay = _imsRun;
@@ -499,7 +499,7 @@ namespace WFServiceManager
             GridLoaded.Visibility = Visibility.Hidden;
             TaskBarItemInfo1.Overlay = null;
             EnableButtons();
-            if (!_strMasterError)
+            if (!_masterError)
             {
                 EventLog(4, "Start Workflow Server Service => Successfully completed.");
             }
@@ -511,7 +511,7 @@ namespace WFServiceManager
 
         private void cmd_Stop_WFS_Click(object sender, RoutedEventArgs e)
         {
-            _strMasterError = false;
+            _masterError = false;
             EventLog(4, "Stop Workflow Server Service.");
             GridLoaded.Visibility = Visibility.Visible;
             TaskBarItemInfo1.Overlay = _imsRun;
@@ -529,7 +529,7 @@ namespace WFServiceManager
             GridLoaded.Visibility = Visibility.Hidden;
             TaskBarItemInfo1.Overlay = null;
             EnableButtons();
-            if (!_strMasterError)
+            if (!_masterError)
             {
                 EventLog(4, "Stop Workflow Server Service => Successfully completed.");
             }
@@ -686,7 +686,7 @@ namespace WFServiceManager
         /// </summary>
         private void TiRestart_Click(object sender, EventArgs e)
         {
-            _strMasterError = false;
+            _masterError = false;
             _dispatcherTimer.Start();
             EventLog(4, "Service Restart.");
             DisableButtons();
