@@ -52,11 +52,11 @@ namespace WFServiceManager
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             var windir = Environment.GetEnvironmentVariable("windir");
-            var strpath2 = windir + @"\Logs";
+            var strLogDir = windir + @"\Logs";
             // The log file sits under %windir%\Logs, with a name made from the product name with
             // its spaces removed. Writing there needs rights to that folder, and a failed write
             // throws out of FileLog.
-            _strlogfile = strpath2 + @"\" + Pgc.ProductName.Replace(" ", "") + ".log";
+            _strlogfile = strLogDir + @"\" + Pgc.ProductName.Replace(" ", "") + ".log";
 
             // This must come after _strlogfile is set, because EventLog writes through FileLog to
             // that path.
@@ -64,20 +64,20 @@ namespace WFServiceManager
 
             PicLoaded.Image = Properties.Resources.WFLoadInfo;
 
-            var ib = new ImageSourceConverter();
+            var converter = new ImageSourceConverter();
             _imsControlPlay =
-                (ImageSource) ib.ConvertFromString("pack://application:,,/Images/process-debug_run.png");
+                (ImageSource) converter.ConvertFromString("pack://application:,,/Images/process-debug_run.png");
             _imsControlStop =
-                (ImageSource) ib.ConvertFromString("pack://application:,,/Images/process-debug_stop.png");
+                (ImageSource) converter.ConvertFromString("pack://application:,,/Images/process-debug_stop.png");
             _imsControlPause =
-                (ImageSource) ib.ConvertFromString("pack://application:,,/Images/process-debug_pause.png");
+                (ImageSource) converter.ConvertFromString("pack://application:,,/Images/process-debug_pause.png");
             _imsControlUp =
-                (ImageSource) ib.ConvertFromString("pack://application:,,/Images/processes-started.png");
+                (ImageSource) converter.ConvertFromString("pack://application:,,/Images/processes-started.png");
             _imsControlDown =
-                (ImageSource) ib.ConvertFromString("pack://application:,,/Images/processes-stopped.png");
-            _imsControlChange = (ImageSource) ib.ConvertFromString("pack://application:,,/Images/processes.png");
-            _imsError = (ImageSource) ib.ConvertFromString("pack://application:,,/Images/process-error.png");
-            _imsRun = (ImageSource) ib.ConvertFromString("pack://application:,,/Images/run.png");
+                (ImageSource) converter.ConvertFromString("pack://application:,,/Images/processes-stopped.png");
+            _imsControlChange = (ImageSource) converter.ConvertFromString("pack://application:,,/Images/processes.png");
+            _imsError = (ImageSource) converter.ConvertFromString("pack://application:,,/Images/process-error.png");
+            _imsRun = (ImageSource) converter.ConvertFromString("pack://application:,,/Images/run.png");
 
             // The timer is only started and stopped around service operations. Its interval is
             // never set here, so it keeps the DispatcherTimer default.
