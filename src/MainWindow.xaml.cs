@@ -144,13 +144,13 @@ namespace WFServiceManager
         {
             ImgIisAdminService.Dispatcher.Invoke(
                 () => { ImgIisAdminService.Source = ObjServiceStatus("IISADMIN"); },
-                System.Windows.Threading.DispatcherPriority.Background);
+                DispatcherPriority.Background);
             ImgWindowsProcessActivationService.Dispatcher.Invoke(
                 () => { ImgWindowsProcessActivationService.Source = ObjServiceStatus("WAS"); },
-                System.Windows.Threading.DispatcherPriority.Background);
+                DispatcherPriority.Background);
             ImgWorldWideWebPublishingService.Dispatcher.Invoke(
                 () => { ImgWorldWideWebPublishingService.Source = ObjServiceStatus("W3SVC"); },
-                System.Windows.Threading.DispatcherPriority.Background);
+                DispatcherPriority.Background);
             ImgSymantecWorkflowServer.Dispatcher.Invoke(
                 () => { ImgSymantecWorkflowServer.Source = ObjServiceStatus("SWFSVR"); });
         }
