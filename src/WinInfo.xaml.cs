@@ -22,7 +22,7 @@ namespace WFServiceManager
             lbl_Product_Name.Content = Pgc.ProductName;
             lbl_Product_Version.Content = "v. " + Pgc.ProductVersion;
 
-            txt_Message.Text = "The developer does not assume any liability for the content and technology of this piece of software and it\u2019s impacts. Typing errors and mistakes reserved, no warranty for correctness, completeness or actuality nor the operability on any computing system.\r\n\r\nSample Software Ltd, Jane Doe \r\n\r\n\r\n\r\n\r\n\r\n\r\n".Replace(@"\n", "\n").Replace(@"\r", "\r") + Pgc.CopyRightsDetail;
+            txt_Message.Text = "The developer does not assume any liability for the content and technology of this piece of software and it\u2019s impacts. Typing errors and mistakes reserved, no warranty for correctness, completeness or actuality nor the operability on any computing system.\r\n\r\nSample Software Ltd, Jane Doe \r\n\r\n\r\n\r\n\r\n\r\n\r\n" + Pgc.CopyRightsDetail;
 
         }
 
