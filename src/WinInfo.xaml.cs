@@ -5,7 +5,7 @@ using System.Windows.Input;
 namespace WFServiceManager
 {
     /// <summary>
-    /// Interaction logic for Win_Info.xaml
+    /// Interaction logic for WinInfo.xaml
     /// </summary>
     public partial class WinInfo
     {

@@ -25,7 +25,7 @@ namespace WFServiceManager.Tests
             var views = Keys(new ResourceReader(
                 Program.Assembly.GetManifestResourceStream("WFServiceManager.g.resources")));
             Assert.Contains("mainwindow.baml", views);
-            Assert.Contains("win_info.baml", views);
+            Assert.Contains("wininfo.baml", views);
             foreach (var image in new[] { "process-debug_run", "process-debug_stop", "process-debug_pause",
                 "processes-started", "processes-stopped", "processes", "process-error", "run" })
             {
